@@ -6,7 +6,7 @@ using Microsoft.SmallBasic.Library;
 internal sealed class _SmallBasicProgram
 {
   [System.STAThread]
-  internal static void _Main()
+  internal static void Main()
   {
     Microsoft.SmallBasic.Library.Internal.SmallBasicApplication.BeginProgram();
     GraphicsWindow.KeyDown += new SmallBasicCallback(keyboardevent);

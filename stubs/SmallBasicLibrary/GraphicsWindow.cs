@@ -1,0 +1,339 @@
+// Stands in for the Small Basic library: the graphics window, its shapes, buttons and pointer,
+// written from the game's calls. The window is a real Windows Forms window.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Microsoft.SmallBasic.Library
+{
+  /// <summary>
+  /// The drawing window. Its events are raised on the window's own thread.
+  /// </summary>
+  public static class GraphicsWindow
+  {
+    public static event SmallBasicCallback KeyDown;
+
+    public static event SmallBasicCallback MouseDown;
+
+    public static event SmallBasicCallback MouseMove;
+
+    public static Primitive BrushColor { get; set; } = "Black";
+
+    public static Primitive PenColor { get; set; } = "Black";
+
+    public static Primitive FontSize { get; set; } = 12.0;
+
+    public static Primitive LastKey { get; internal set; }
+
+    public static Primitive MouseX { get; internal set; }
+
+    public static Primitive MouseY { get; internal set; }
+
+    public static Primitive Width
+    {
+      set { Window.Run(form => form.ClientSize = new Size((int)value.Number, form.ClientSize.Height)); }
+    }
+
+    public static Primitive Height
+    {
+      set { Window.Run(form => form.ClientSize = new Size(form.ClientSize.Width, (int)value.Number)); }
+    }
+
+    public static Primitive CanResize
+    {
+      set
+      {
+        Window.Run(form =>
+        {
+          form.FormBorderStyle = Primitive.ConvertToBoolean(value) ? FormBorderStyle.Sizable : FormBorderStyle.FixedSingle;
+          form.MaximizeBox = Primitive.ConvertToBoolean(value);
+        });
+      }
+    }
+
+    public static Primitive BackgroundColor
+    {
+      set { Window.Run(form => form.BackColor = ToColor(value)); }
+    }
+
+    internal static Color ToColor(Primitive color)
+    {
+      return ColorTranslator.FromHtml(color.ToString());
+    }
+
+    internal static Font ToFont(Primitive size)
+    {
+      return new Font(FontFamily.GenericSansSerif, (float)size.Number, GraphicsUnit.Pixel);
+    }
+
+    internal static void OnKeyDown(object sender, KeyEventArgs e)
+    {
+      // The key is the window's alone: a button that has the focus is not pressed by it.
+      e.Handled = true;
+      e.SuppressKeyPress = true;
+      LastKey = e.KeyCode.ToString();
+      KeyDown?.Invoke();
+    }
+
+    internal static void OnMouseDown(object sender, MouseEventArgs e)
+    {
+      MouseX = e.X;
+      MouseY = e.Y;
+      MouseDown?.Invoke();
+    }
+
+    internal static void OnMouseMove(object sender, MouseEventArgs e)
+    {
+      MouseX = e.X;
+      MouseY = e.Y;
+      MouseMove?.Invoke();
+    }
+  }
+
+  /// <summary>
+  /// Images and texts drawn in the window, each known by the name it was given; a shape added later
+  /// is drawn over those before it. An empty or unknown name does nothing.
+  /// </summary>
+  public static class Shapes
+  {
+    internal sealed class Shape
+    {
+      internal Image Image;
+      internal string Text;
+      internal Font Font;
+      internal Brush Brush;
+      internal float X;
+      internal float Y;
+      internal bool Visible = true;
+    }
+
+    static readonly List<Shape> drawn = new List<Shape>();
+
+    internal static readonly Dictionary<string, Shape> named = new Dictionary<string, Shape>();
+
+    static readonly Dictionary<string, Image> images = new Dictionary<string, Image>();
+
+    static Primitive Add(string kind, Shape shape)
+    {
+      lock (drawn)
+      {
+        drawn.Add(shape);
+        string name = kind + drawn.Count;
+        named[name] = shape;
+        return name;
+      }
+    }
+
+    public static Primitive AddImage(Primitive imageName)
+    {
+      Image image;
+      lock (images)
+      {
+        if (!images.TryGetValue(imageName.ToString(), out image))
+        {
+          image = Image.FromFile(imageName.ToString());
+          images[imageName.ToString()] = image;
+        }
+      }
+      return Add("Image", new Shape { Image = image });
+    }
+
+    public static Primitive AddText(Primitive text)
+    {
+      var shape = new Shape { Text = text.ToString(), Font = GraphicsWindow.ToFont(GraphicsWindow.FontSize), Brush = new SolidBrush(GraphicsWindow.ToColor(GraphicsWindow.BrushColor)) };
+      return Add("Text", shape);
+    }
+
+    static void Change(Primitive shapeName, System.Action<Shape> change)
+    {
+      lock (drawn)
+      {
+        Shape shape;
+        if (named.TryGetValue(shapeName.ToString(), out shape))
+        {
+          change(shape);
+        }
+      }
+    }
+
+    public static void Move(Primitive shapeName, Primitive x, Primitive y)
+    {
+      Change(shapeName, shape =>
+      {
+        shape.X = (float)x.Number;
+        shape.Y = (float)y.Number;
+      });
+    }
+
+    public static void HideShape(Primitive shapeName)
+    {
+      Change(shapeName, shape => shape.Visible = false);
+    }
+
+    public static void ShowShape(Primitive shapeName)
+    {
+      Change(shapeName, shape => shape.Visible = true);
+    }
+
+    internal static void Paint(Graphics graphics)
+    {
+      lock (drawn)
+      {
+        foreach (Shape shape in drawn)
+        {
+          if (shape.Visible && shape.Image != null)
+          {
+            graphics.DrawImage(shape.Image, shape.X, shape.Y, shape.Image.Width, shape.Image.Height);
+          }
+          else if (shape.Visible)
+          {
+            graphics.DrawString(shape.Text, shape.Font, shape.Brush, shape.X, shape.Y);
+          }
+        }
+      }
+    }
+  }
+
+  /// <summary>
+  /// Buttons in the window. They never take the focus, so keys stay with the window.
+  /// </summary>
+  public static class Controls
+  {
+    sealed class UnfocusedButton : Button
+    {
+      internal UnfocusedButton()
+      {
+        SetStyle(ControlStyles.Selectable, false);
+      }
+    }
+
+    static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
+
+    public static event SmallBasicCallback ButtonClicked;
+
+    public static Primitive LastClickedButton { get; internal set; }
+
+    public static Primitive AddButton(Primitive caption, Primitive left, Primitive top)
+    {
+      string name = null;
+      Window.Run(form =>
+      {
+        name = "Button" + (buttons.Count + 1);
+        var button = new UnfocusedButton { Text = caption.ToString(), Location = new Point((int)left.Number, (int)top.Number) };
+        button.Font = GraphicsWindow.ToFont(GraphicsWindow.FontSize);
+        button.ForeColor = GraphicsWindow.ToColor(GraphicsWindow.BrushColor);
+        button.BackColor = SystemColors.Control;
+        button.Click += (sender, e) =>
+        {
+          LastClickedButton = name;
+          ButtonClicked?.Invoke();
+        };
+        buttons[name] = button;
+        form.Controls.Add(button);
+      });
+      return name;
+    }
+
+    public static void SetSize(Primitive control, Primitive width, Primitive height)
+    {
+      Window.Run(form =>
+      {
+        Button button;
+        if (buttons.TryGetValue(control.ToString(), out button))
+        {
+          button.Size = new Size((int)width.Number, (int)height.Number);
+        }
+      });
+    }
+  }
+
+  /// <summary>
+  /// The system pointer over the window.
+  /// </summary>
+  public static class Mouse
+  {
+    public static void HideCursor()
+    {
+      Window.Run(form => Cursor.Hide());
+    }
+
+    public static void ShowCursor()
+    {
+      Window.Run(form => Cursor.Show());
+    }
+  }
+
+  /// <summary>
+  /// The window behind GraphicsWindow, made on first use with a UI thread of its own. It repaints
+  /// its shapes every 20 ms, double-buffered; closing it ends the program.
+  /// </summary>
+  internal sealed class Window : Form
+  {
+    static readonly object gate = new object();
+
+    static Window current;
+
+    Window()
+    {
+      DoubleBuffered = true;
+      KeyPreview = true;
+      KeyDown += GraphicsWindow.OnKeyDown;
+      MouseDown += GraphicsWindow.OnMouseDown;
+      MouseMove += GraphicsWindow.OnMouseMove;
+      var timer = new System.Windows.Forms.Timer { Interval = 20 };
+      timer.Tick += (sender, e) => Invalidate();
+      timer.Start();
+    }
+
+    internal static Window Current
+    {
+      get
+      {
+        lock (gate)
+        {
+          if (current == null)
+          {
+            var ready = new ManualResetEvent(false);
+            var thread = new Thread(() =>
+            {
+              var window = new Window();
+              window.CreateHandle();
+              current = window;
+              ready.Set();
+              Application.Run(window);
+              System.Environment.Exit(0);
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            ready.WaitOne();
+          }
+          return current;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Runs change on the window's thread and waits for it.
+    /// </summary>
+    internal static void Run(System.Action<Window> change)
+    {
+      Window window = Current;
+      if (window.InvokeRequired)
+      {
+        window.Invoke((MethodInvoker)(() => change(window)));
+      }
+      else
+      {
+        change(window);
+      }
+    }
+
+    protected override void OnPaint(PaintEventArgs e)
+    {
+      base.OnPaint(e);
+      Shapes.Paint(e.Graphics);
+    }
+  }
+}
