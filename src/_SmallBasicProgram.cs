@@ -426,8 +426,8 @@ internal sealed class _SmallBasicProgram
       notend = (Primitive)"false";
       GraphicsWindow.BrushColor = (Primitive)"#CFC6B8";
       GraphicsWindow.FontSize = (Primitive)"30";
-      messagetext = Shapes.AddText((Primitive)"[pause]");
-      Shapes.Move(messagetext, width / (Primitive)2.0 - (Primitive)60.0, (height - bottomborder) / (Primitive)2.0);
+      message2text = Shapes.AddText((Primitive)"[pause]");
+      Shapes.Move(message2text, width / (Primitive)2.0 - (Primitive)60.0, (height - bottomborder) / (Primitive)2.0);
     }
     else if (Primitive.ConvertToBoolean(Primitive.op_And(lastkey == (Primitive)"Space", pausemenu == (Primitive)"true")))
     {
