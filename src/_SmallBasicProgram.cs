@@ -1122,7 +1122,7 @@ internal sealed class _SmallBasicProgram
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(fires)))
+      if (!(i < indexfire))
       {
         break;
       }
