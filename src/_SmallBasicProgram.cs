@@ -773,7 +773,7 @@ internal sealed class _SmallBasicProgram
     bulletimg = directory + (Primitive)"/objects/bullet.png";
     bullet = Shapes.AddImage(bulletimg);
     Shapes.HideShape(bullet);
-    Shapes.Move(bullet, bulletx, bullety);
+    hidebullet();
   }
 
   /// <summary>
