@@ -46,8 +46,10 @@ namespace Microsoft.SmallBasic.Library
       {
         Window.Run(form =>
         {
+          Size size = form.ClientSize;
           form.FormBorderStyle = Primitive.ConvertToBoolean(value) ? FormBorderStyle.Sizable : FormBorderStyle.FixedSingle;
           form.MaximizeBox = Primitive.ConvertToBoolean(value);
+          form.ClientSize = size;
         });
       }
     }
@@ -93,14 +95,17 @@ namespace Microsoft.SmallBasic.Library
 
   /// <summary>
   /// Images and texts drawn in the window, each known by the name it was given; a shape added later
-  /// is drawn over those before it. An empty or unknown name does nothing.
+  /// is drawn over those before it. An empty or unknown name does nothing. Images, fonts and brushes
+  /// are made while painting, so that only the window's thread draws.
   /// </summary>
   public static class Shapes
   {
     internal sealed class Shape
     {
-      internal Image Image;
+      internal string Image;
       internal string Text;
+      internal Primitive FontSize;
+      internal Primitive Color;
       internal Font Font;
       internal Brush Brush;
       internal float X;
@@ -127,22 +132,12 @@ namespace Microsoft.SmallBasic.Library
 
     public static Primitive AddImage(Primitive imageName)
     {
-      Image image;
-      lock (images)
-      {
-        if (!images.TryGetValue(imageName.ToString(), out image))
-        {
-          image = Image.FromFile(imageName.ToString());
-          images[imageName.ToString()] = image;
-        }
-      }
-      return Add("Image", new Shape { Image = image });
+      return Add("Image", new Shape { Image = imageName.ToString() });
     }
 
     public static Primitive AddText(Primitive text)
     {
-      var shape = new Shape { Text = text.ToString(), Font = GraphicsWindow.ToFont(GraphicsWindow.FontSize), Brush = new SolidBrush(GraphicsWindow.ToColor(GraphicsWindow.BrushColor)) };
-      return Add("Text", shape);
+      return Add("Text", new Shape { Text = text.ToString(), FontSize = GraphicsWindow.FontSize, Color = GraphicsWindow.BrushColor });
     }
 
     static void Change(Primitive shapeName, System.Action<Shape> change)
@@ -182,12 +177,20 @@ namespace Microsoft.SmallBasic.Library
       {
         foreach (Shape shape in drawn)
         {
+          Image image;
           if (shape.Visible && shape.Image != null)
           {
-            graphics.DrawImage(shape.Image, shape.X, shape.Y, shape.Image.Width, shape.Image.Height);
+            if (!images.TryGetValue(shape.Image, out image))
+            {
+              image = Image.FromFile(shape.Image);
+              images[shape.Image] = image;
+            }
+            graphics.DrawImage(image, shape.X, shape.Y, image.Width, image.Height);
           }
           else if (shape.Visible)
           {
+            shape.Font = shape.Font ?? GraphicsWindow.ToFont(shape.FontSize);
+            shape.Brush = shape.Brush ?? new SolidBrush(GraphicsWindow.ToColor(shape.Color));
             graphics.DrawString(shape.Text, shape.Font, shape.Brush, shape.X, shape.Y);
           }
         }
@@ -295,19 +298,34 @@ namespace Microsoft.SmallBasic.Library
           if (current == null)
           {
             var ready = new ManualResetEvent(false);
+            System.Exception failure = null;
             var thread = new Thread(() =>
             {
-              var window = new Window();
-              window.CreateHandle();
-              current = window;
+              try
+              {
+                var window = new Window();
+                window.CreateHandle();
+                current = window;
+              }
+              catch (System.Exception e)
+              {
+                failure = e;
+              }
               ready.Set();
-              Application.Run(window);
-              System.Environment.Exit(0);
+              if (failure == null)
+              {
+                Application.Run(current);
+                System.Environment.Exit(0);
+              }
             });
             thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+            if (failure != null)
+            {
+              throw new System.InvalidOperationException("The graphics window could not be opened.", failure);
+            }
           }
           return current;
         }
