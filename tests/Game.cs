@@ -63,6 +63,25 @@ internal static class Game
     _SmallBasicProgram.mouseevent();
   }
 
+  internal static void Press(string button)
+  {
+    Controls.LastClickedButton = Get(button);
+    _SmallBasicProgram.whichbtn();
+  }
+
+  internal static void Loop(int frames)
+  {
+    for (int frame = 0; frame < frames; frame++)
+    {
+      _SmallBasicProgram.loop();
+    }
+  }
+
+  internal static double Count(string array)
+  {
+    return Array.GetItemCount(Get(array)).Number;
+  }
+
   internal static Shapes.Shape Shape(Primitive name)
   {
     return Shapes.named[name.ToString()];

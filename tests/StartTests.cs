@@ -26,8 +26,7 @@ public class StartTests
     Assert.Equal("$: 0", Game.Shape(Game.Get("moneytext")).Text);
     Assert.Equal("Bullets: 3", Game.Shape(Game.Get("bullettext")).Text);
     Assert.Equal("Bullet Speed: 3", Game.Shape(Game.Get("bulletspeedtext")).Text);
-    var full = Game.Shape(Primitive.GetArrayValue(Game.Get("hearts"), 1)).Image;
-    Assert.All(new[] { 2, 3 }, i => Assert.Same(full, Game.Shape(Primitive.GetArrayValue(Game.Get("hearts"), i)).Image));
+    Assert.All(new[] { 1, 2, 3 }, i => Assert.EndsWith("/objects/player-hp-full.png", Game.Shape(Primitive.GetArrayValue(Game.Get("hearts"), i)).Image));
     Assert.True(Game.Shape(Game.Get("cursor")).Visible);
     var banner = Game.Shape(Game.Get("messagetext"));
     Assert.Equal("1 wave!", banner.Text);
