@@ -95,8 +95,9 @@ namespace Microsoft.SmallBasic.Library
 
   /// <summary>
   /// Images and texts drawn in the window, each known by the name it was given; a shape added later
-  /// is drawn over those before it. An empty or unknown name does nothing. Images, fonts and brushes
-  /// are made while painting, so that only the window's thread draws.
+  /// is drawn over those before it. An empty or unknown name does nothing, and an image file that is
+  /// not there draws nothing. Images, fonts and brushes are made while painting, so that only the
+  /// window's thread draws.
   /// </summary>
   public static class Shapes
   {
@@ -182,10 +183,13 @@ namespace Microsoft.SmallBasic.Library
           {
             if (!images.TryGetValue(shape.Image, out image))
             {
-              image = Image.FromFile(shape.Image);
+              image = System.IO.File.Exists(shape.Image) ? Image.FromFile(shape.Image) : null;
               images[shape.Image] = image;
             }
-            graphics.DrawImage(image, shape.X, shape.Y, image.Width, image.Height);
+            if (image != null)
+            {
+              graphics.DrawImage(image, shape.X, shape.Y, image.Width, image.Height);
+            }
           }
           else if (shape.Visible)
           {

@@ -144,7 +144,8 @@ namespace Microsoft.SmallBasic.Library
 
     public override int GetHashCode()
     {
-      return ToString().ToUpperInvariant().GetHashCode();
+      double value;
+      return TryNumber(out value) ? value.GetHashCode() : ToString().ToUpperInvariant().GetHashCode();
     }
 
     public static bool ConvertToBoolean(Primitive value)
