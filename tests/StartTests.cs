@@ -10,18 +10,22 @@ public class StartTests
     Game.Start();
     Assert.Equal(new System.Drawing.Size(800, 680), Window.Current.ClientSize);
     Assert.Equal(System.Windows.Forms.FormBorderStyle.FixedSingle, Window.Current.FormBorderStyle);
-    Assert.Equal(13.0, Array.GetItemCount(Game.Get("diamonds")).Number);
+    Assert.Equal(System.Drawing.ColorTranslator.FromHtml("#472D3C"), Window.Current.BackColor);
+    Assert.EndsWith("/world.png", Game.Shape(Game.Get("world")).Image);
+    Assert.Equal("Buy bullet (-3)", Controls.buttons[Game.Get("buybulletbtn").ToString()].Text);
+    Assert.Equal("Bullet speed (-20)", Controls.buttons[Game.Get("increasebulletspeedbtn").ToString()].Text);
+    Assert.Equal(13.0, Game.Count("diamonds"));
     var rows = Enumerable.Range(1, 13).Select(i => Game.Item("diamonds", i, "y").Number);
     Assert.Equal(Enumerable.Range(1, 13).Select(i => 40.0 * i), rows);
-    for (int i = 1; i <= Array.GetItemCount(Game.Get("fires")).Number; i++)
+    for (int i = 1; i <= Game.Count("fires"); i++)
     {
       Assert.Equal(0.0, Game.Item("fires", i, "x").Number % 40);
       Assert.NotEqual("40 40", Game.Item("fires", i, "x") + " " + Game.Item("fires", i, "y"));
     }
-    Assert.InRange(Array.GetItemCount(Game.Get("fires")).Number, 0, 40);
+    Assert.InRange(Game.Count("fires"), 0, 40);
     Assert.Equal(40.0, Game.Number("playerx"));
     Assert.Equal(40.0, Game.Number("playery"));
-    Assert.Equal(1.0, Array.GetItemCount(Game.Get("spiders")).Number);
+    Assert.Equal(1.0, Game.Count("spiders"));
     Assert.Equal("Score: 0", Game.Shape(Game.Get("scoretext")).Text);
     Assert.Equal("$: 0", Game.Shape(Game.Get("moneytext")).Text);
     Assert.Equal("Bullets: 3", Game.Shape(Game.Get("bullettext")).Text);

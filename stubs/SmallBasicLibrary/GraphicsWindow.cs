@@ -215,7 +215,7 @@ namespace Microsoft.SmallBasic.Library
       }
     }
 
-    static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
+    internal static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 
     public static event SmallBasicCallback ButtonClicked;
 
