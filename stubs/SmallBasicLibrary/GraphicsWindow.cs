@@ -179,7 +179,11 @@ namespace Microsoft.SmallBasic.Library
         foreach (Shape shape in drawn)
         {
           Image image;
-          if (shape.Visible && shape.Image != null)
+          if (!shape.Visible)
+          {
+            continue;
+          }
+          if (shape.Image != null)
           {
             if (!images.TryGetValue(shape.Image, out image))
             {
@@ -191,7 +195,7 @@ namespace Microsoft.SmallBasic.Library
               graphics.DrawImage(image, shape.X, shape.Y, image.Width, image.Height);
             }
           }
-          else if (shape.Visible)
+          else
           {
             shape.Font = shape.Font ?? GraphicsWindow.ToFont(shape.FontSize);
             shape.Brush = shape.Brush ?? new SolidBrush(GraphicsWindow.ToColor(shape.Color));
