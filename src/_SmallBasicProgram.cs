@@ -772,7 +772,6 @@ internal sealed class _SmallBasicProgram
     bulletspeed = (Primitive)3.0;
     bulletimg = directory + (Primitive)"/objects/bullet.png";
     bullet = Shapes.AddImage(bulletimg);
-    Shapes.HideShape(bullet);
     hidebullet();
   }
 
