@@ -790,7 +790,7 @@ internal sealed class _SmallBasicProgram
       Shapes.Move(bullet, bulletx, bullety);
       // koeff is 60, used where 180 / pi (about 57.3) would convert radians to degrees, so angles
       // come out about 5% large; e.g. a 45-degree aim gives about 47 degrees.
-      koeff = (Primitive)90.0 * (Primitive)100.0 / (Primitive)150.0;
+      koeff = (Primitive)60.0;
       diffx = mousex - playerx;
       diffy = mousey - playery;
       // Picks the quadrant for the arctangent. When diffx is exactly 0 no branch runs, so the
