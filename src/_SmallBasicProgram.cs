@@ -366,9 +366,9 @@ internal sealed class _SmallBasicProgram
       GraphicsWindow.MouseDown += new SmallBasicCallback(emptysub);
       notend = (Primitive)"false";
     }
-    // Banners hide 50 frames after showmessage stamped them, about one second. Only the last
+    // Banners hide fps frames, about one second, after showmessage stamped them. Only the last
     // messagetext is tracked, so an older banner replaced within that time stays on screen.
-    if (frames >= messagetimestamp + (Primitive)50.0)
+    if (frames >= messagetimestamp + fps)
     {
       Shapes.HideShape(messagetext);
     }
@@ -712,7 +712,7 @@ internal sealed class _SmallBasicProgram
     playerh = (Primitive)40.0;
     playerx = (Primitive)40.0;
     playery = (Primitive)40.0;
-    playerhp = (Primitive)3.0;
+    playerhp = playermaxhealth;
     playeraimangle = (Primitive)0.0;
     playerspdy = (Primitive)20.0;
     playerspdx = (Primitive)20.0;
