@@ -233,8 +233,8 @@ internal sealed class _SmallBasicProgram
 
   /// <summary>
   /// Resets every game field and builds the scene. Order matters: initworld sets the borders that
-  /// createplayer, createenemyspider and the menus read, and directory must be set before any image
-  /// path is built.
+  /// createenemyspider and showmessage read, and directory must be set before any image path is
+  /// built.
   /// </summary>
   internal static void setup()
   {
@@ -313,9 +313,8 @@ internal sealed class _SmallBasicProgram
     }
     if (Primitive.ConvertToBoolean(Math.Remainder(frames, randompause * (Primitive)3.0 * fps) == (Primitive)0.0))
     {
-      // Re-enables a random existing diamond by clearing its collected flag and showing it again;
-      // a slot cleared to "" would still be counted by GetItemCount only if it holds data, so the
-      // pick is among slots that exist.
+      // Re-enables a random diamond by clearing its collected flag and showing it again; diamond
+      // slots are never cleared, so 1..GetItemCount covers them all.
       randomdiamondindex = Math.GetRandomNumber(Array.GetItemCount(diamonds));
       diamonds = Primitive.SetArrayValue(Primitive.SetArrayValue((Primitive)"false", Primitive.GetArrayValue(diamonds, randomdiamondindex), (Primitive)"collected"), diamonds, randomdiamondindex);
       Shapes.ShowShape(Primitive.GetArrayValue(Primitive.GetArrayValue(diamonds, randomdiamondindex), (Primitive)"diamond"));
