@@ -359,8 +359,7 @@ internal sealed class _SmallBasicProgram
       message = (Primitive)"Victory!";
       message2 = (Primitive)"Your score = " + score;
       showmessage();
-      // Adding an empty handler leaves the original key and mouse handlers attached; input stays
-      // blocked in effect because notend is "false".
+      // The empty handler takes the place of the key and mouse handlers, so input stops here.
       GraphicsWindow.KeyDown += new SmallBasicCallback(emptysub);
       GraphicsWindow.MouseDown += new SmallBasicCallback(emptysub);
       notend = (Primitive)"false";

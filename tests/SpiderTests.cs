@@ -1,4 +1,5 @@
 using Microsoft.SmallBasic.Library;
+using System.Windows.Forms;
 using Xunit;
 
 public class SpiderTests
@@ -86,12 +87,18 @@ public class SpiderTests
     }
     Assert.Equal(2.0, Game.Number("globallvl"));
     Assert.Equal("2 wave!", Game.Shape(Game.Get("messagetext")).Text);
+    GraphicsWindow.KeyDown += new SmallBasicCallback(_SmallBasicProgram.keyboardevent);
+    GraphicsWindow.MouseDown += new SmallBasicCallback(_SmallBasicProgram.mouseevent);
     Game.Set("indexspider", 31.0);
     Game.Set("spiderskilled", 30.0);
     _SmallBasicProgram.loop();
     Assert.Equal("Victory!", Game.Shape(Game.Get("messagetext")).Text);
     Assert.Equal("Your score = 0", Game.Shape(Game.Get("message2text")).Text);
     Assert.Equal("false", Game.Get("notend").ToString());
+    GraphicsWindow.OnKeyDown(null, new KeyEventArgs(Keys.Space));
+    GraphicsWindow.OnMouseDown(null, new MouseEventArgs(MouseButtons.Left, 1, 300, 300, 0));
+    Assert.Equal("false", Game.Get("pausemenu").ToString());
+    Assert.Equal(3.0, Game.Number("bulletnumber"));
   }
 
   [Fact]

@@ -8,15 +8,34 @@ using System.Windows.Forms;
 namespace Microsoft.SmallBasic.Library
 {
   /// <summary>
-  /// The drawing window. Its events are raised on the window's own thread.
+  /// The drawing window. Its events are raised on the window's own thread. Each event here and in
+  /// Controls holds one handler: adding one replaces the one before.
   /// </summary>
   public static class GraphicsWindow
   {
-    public static event SmallBasicCallback KeyDown;
+    static SmallBasicCallback keyDown;
 
-    public static event SmallBasicCallback MouseDown;
+    static SmallBasicCallback mouseDown;
 
-    public static event SmallBasicCallback MouseMove;
+    static SmallBasicCallback mouseMove;
+
+    public static event SmallBasicCallback KeyDown
+    {
+      add { keyDown = value; }
+      remove { keyDown -= value; }
+    }
+
+    public static event SmallBasicCallback MouseDown
+    {
+      add { mouseDown = value; }
+      remove { mouseDown -= value; }
+    }
+
+    public static event SmallBasicCallback MouseMove
+    {
+      add { mouseMove = value; }
+      remove { mouseMove -= value; }
+    }
 
     public static Primitive BrushColor { get; set; } = "Black";
 
@@ -75,21 +94,21 @@ namespace Microsoft.SmallBasic.Library
       e.Handled = true;
       e.SuppressKeyPress = true;
       LastKey = e.KeyCode.ToString();
-      KeyDown?.Invoke();
+      keyDown?.Invoke();
     }
 
     internal static void OnMouseDown(object sender, MouseEventArgs e)
     {
       MouseX = e.X;
       MouseY = e.Y;
-      MouseDown?.Invoke();
+      mouseDown?.Invoke();
     }
 
     internal static void OnMouseMove(object sender, MouseEventArgs e)
     {
       MouseX = e.X;
       MouseY = e.Y;
-      MouseMove?.Invoke();
+      mouseMove?.Invoke();
     }
   }
 
@@ -221,7 +240,13 @@ namespace Microsoft.SmallBasic.Library
 
     internal static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
 
-    public static event SmallBasicCallback ButtonClicked;
+    static SmallBasicCallback buttonClicked;
+
+    public static event SmallBasicCallback ButtonClicked
+    {
+      add { buttonClicked = value; }
+      remove { buttonClicked -= value; }
+    }
 
     public static Primitive LastClickedButton { get; internal set; }
 
@@ -238,7 +263,7 @@ namespace Microsoft.SmallBasic.Library
         button.Click += (sender, e) =>
         {
           LastClickedButton = name;
-          ButtonClicked?.Invoke();
+          buttonClicked?.Invoke();
         };
         buttons[name] = button;
         form.Controls.Add(button);
