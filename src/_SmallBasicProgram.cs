@@ -418,7 +418,7 @@ internal sealed class _SmallBasicProgram
       playerx += playerspdx;
       moveplayer();
     }
-    else if (Primitive.ConvertToBoolean(Primitive.op_And(lastkey == (Primitive)"Space", pausemenu == (Primitive)"false")))
+    else if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.op_And(lastkey == (Primitive)"Space", pausemenu == (Primitive)"false"), notend == (Primitive)"true")))
     {
       pausemenu = (Primitive)"true";
       notend = (Primitive)"false";

@@ -139,5 +139,8 @@ public class SpiderTests
     Assert.Equal(40f, Game.Shape(Game.Get("player")).X);
     Game.Key("D");
     Assert.Equal(40.0, Game.Number("playerx"));
+    Game.Key("Space");
+    Game.Key("Space");
+    Assert.Equal("false", Game.Get("notend").ToString());
   }
 }
