@@ -900,15 +900,15 @@ internal sealed class _SmallBasicProgram
   }
 
   /// <summary>
-  /// Loops run 1..GetItemCount; cleared slots are removed from the array, so once a spider dies the
-  /// count no longer reaches the highest index and the last spiders may be skipped.
+  /// Loops run over every slot up to indexspider; a cleared slot has no shape and no size, so it is
+  /// moved and tested to no effect.
   /// </summary>
   internal static void movespiders()
   {
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(spiders)))
+      if (!(i < indexspider))
       {
         break;
       }
@@ -928,7 +928,7 @@ internal sealed class _SmallBasicProgram
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(spiders)))
+      if (!(i < indexspider))
       {
         break;
       }
@@ -954,7 +954,7 @@ internal sealed class _SmallBasicProgram
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(spiders)))
+      if (!(i < indexspider))
       {
         break;
       }
@@ -1040,7 +1040,7 @@ internal sealed class _SmallBasicProgram
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(spiders)))
+      if (!(i < indexspider))
       {
         break;
       }
@@ -1064,7 +1064,7 @@ internal sealed class _SmallBasicProgram
     i = (Primitive)1.0;
     while (true)
     {
-      if (!(i <= Array.GetItemCount(spiders)))
+      if (!(i < indexspider))
       {
         break;
       }

@@ -36,6 +36,9 @@ public class SpiderTests
     _SmallBasicProgram.loop();
     Assert.Equal("", Primitive.GetArrayValue(Game.Get("spiders"), 1).ToString());
     Assert.Equal(2.0, Game.Number("playerhp"));
+    var x = Game.Item("spiders", 2, "x").Number + Game.Item("spiders", 2, "speedX").Number;
+    _SmallBasicProgram.loop();
+    Assert.Equal(x, Game.Item("spiders", 2, "x").Number);
   }
 
   [Theory]
