@@ -786,9 +786,8 @@ internal sealed class _SmallBasicProgram
       bullety = playery + playerh / (Primitive)2.0 - (Primitive)5.0;
       bulletduration = (Primitive)0.0;
       Shapes.Move(bullet, bulletx, bullety);
-      // koeff is 60, used where 180 / pi (about 57.3) would convert radians to degrees, so angles
-      // come out about 5% large; e.g. a 45-degree aim gives about 47 degrees.
-      koeff = (Primitive)60.0;
+      // koeff converts radians to degrees.
+      koeff = (Primitive)180.0 / Math.Pi;
       diffx = mousex - playerx;
       diffy = mousey - playery;
       // Picks the quadrant for the arctangent. When diffx is exactly 0 no branch runs, so the

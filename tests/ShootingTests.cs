@@ -44,6 +44,8 @@ public class ShootingTests
     _SmallBasicProgram.loop();
     Assert.Equal("false", Game.Get("bulletisflying").ToString());
     Assert.False(Game.Shape(Game.Get("bullet")).Visible);
+    Game.Click(120, 120);
+    Assert.Equal(Game.Number("bulletspeedx"), Game.Number("bulletspeedy"), 6);
   }
 
   [Fact]
