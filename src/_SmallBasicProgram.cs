@@ -774,7 +774,7 @@ internal sealed class _SmallBasicProgram
   }
 
   /// <summary>
-  /// Fires toward the last click from the player's top-left corner, not its centre.
+  /// Fires toward the last click from the player's centre, where the bullet starts.
   /// </summary>
   internal static void performattack()
   {
@@ -788,8 +788,8 @@ internal sealed class _SmallBasicProgram
       Shapes.Move(bullet, bulletx, bullety);
       // koeff converts radians to degrees.
       koeff = (Primitive)180.0 / Math.Pi;
-      diffx = mousex - playerx;
-      diffy = mousey - playery;
+      diffx = mousex - playerx - playerw / (Primitive)2.0;
+      diffy = mousey - playery - playerh / (Primitive)2.0;
       // Picks the quadrant for the arctangent. When diffx is exactly 0 no branch runs, so the
       // previous playeraimangle is kept.
       if (diffx > (Primitive)0.0)

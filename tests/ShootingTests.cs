@@ -34,7 +34,7 @@ public class ShootingTests
   {
     Game.Start();
     Game.Set("spiders", "");
-    Game.Click(400, 40);
+    Game.Click(400, 60);
     Assert.Equal(2.0, Game.Number("bulletnumber"));
     Assert.Equal("Bullets: 2", Game.Shape(Game.Get("bullettext")).Text);
     Assert.True(Game.Shape(Game.Get("bullet")).Visible);
@@ -44,7 +44,7 @@ public class ShootingTests
     _SmallBasicProgram.loop();
     Assert.Equal("false", Game.Get("bulletisflying").ToString());
     Assert.False(Game.Shape(Game.Get("bullet")).Visible);
-    Game.Click(120, 120);
+    Game.Click(160, 160);
     Assert.Equal(Game.Number("bulletspeedx"), Game.Number("bulletspeedy"), 6);
   }
 
