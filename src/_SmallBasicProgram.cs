@@ -790,8 +790,8 @@ internal sealed class _SmallBasicProgram
       koeff = (Primitive)180.0 / Math.Pi;
       diffx = mousex - playerx - playerw / (Primitive)2.0;
       diffy = mousey - playery - playerh / (Primitive)2.0;
-      // Picks the quadrant for the arctangent. When diffx is exactly 0 no branch runs, so the
-      // previous playeraimangle is kept.
+      // Picks the quadrant for the arctangent; straight above or below is -90 or 90. A click on the
+      // centre itself keeps the previous playeraimangle.
       if (diffx > (Primitive)0.0)
       {
         playeraimangle = Math.ArcTan(diffy / diffx) * koeff;
@@ -803,6 +803,10 @@ internal sealed class _SmallBasicProgram
       else if ((diffx < (Primitive)0.0) && (diffy < (Primitive)0.0))
       {
         playeraimangle = Math.ArcTan(diffy / diffx) * koeff - (Primitive)180.0;
+      }
+      else if (Primitive.ConvertToBoolean(diffy != (Primitive)0.0))
+      {
+        playeraimangle = (Primitive)90.0 * diffy / Math.Abs(diffy);
       }
       angle = playeraimangle;
       // Speed per frame is bulletspeed pixels split by the angle; at speed 3 and 50 fps that is
