@@ -826,8 +826,8 @@ internal sealed class _SmallBasicProgram
   }
 
   /// <summary>
-  /// The bullet is removed when it leaves the arena or after bullettimeoflife seconds; 2 * 1000 /
-  /// 50 = 40 frames.
+  /// The bullet is removed when it leaves the arena or after bullettimeoflife seconds; 2 * 50 = 100
+  /// frames.
   /// </summary>
   internal static void bulletlife()
   {
@@ -838,7 +838,7 @@ internal sealed class _SmallBasicProgram
       {
         hidebullet();
       }
-      if (bulletduration > bullettimeoflife * (Primitive)1000.0 / fps)
+      if (bulletduration > bullettimeoflife * fps)
       {
         hidebullet();
       }

@@ -38,8 +38,8 @@ public class ShootingTests
     Assert.Equal(2.0, Game.Number("bulletnumber"));
     Assert.Equal("Bullets: 2", Game.Shape(Game.Get("bullettext")).Text);
     Assert.True(Game.Shape(Game.Get("bullet")).Visible);
-    Game.Loop(40);
-    Assert.Equal(55.0 + 40 * 3, Game.Number("bulletx"), 6);
+    Game.Loop(100);
+    Assert.Equal(55.0 + 100 * 3, Game.Number("bulletx"), 6);
     Assert.Equal(55.0, Game.Number("bullety"), 6);
     _SmallBasicProgram.loop();
     Assert.Equal("false", Game.Get("bulletisflying").ToString());
